@@ -270,13 +270,13 @@ namespace PellaRa.LineGene
                     AddGainValuePer3Cycle = 2;
                     logger.Error("CrosstalkStartCycleGain divided by BaselineStartCycleGain must be even");
                 }
-                if ((CrosstalkStartCycleGain + (MaxGainNum - 1) * AddGainValuePer3Cycle) > 100)
+                if ((BaselineStartCycleGain + (MaxGainNum - 1) * AddGainValuePer3Cycle) > 100)
                 {
                     CrosstalkStartCycleGain = 46;
                     BaselineStartCycleGain = 30;
                     AddGainValuePer3Cycle = 2;
                     MaxGainNum = 35;
-                    logger.Error("MaxGainNum multiply AddGainValuePer3Cycle add CrosstalkStartCycleGain less than 100");
+                    logger.Error("MaxGainNum multiply AddGainValuePer3Cycle add BaselineStartCycleGain less than 100");
                 }
             }
         }

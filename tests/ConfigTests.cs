@@ -61,13 +61,14 @@ namespace Commons.Tests
             Assert.Equal(new[] { 0, 2, 46, 30, 35, 7, 7 }, new[] { GainSettingConfig.CrosstalkFlag, GainSettingConfig.AddGainValuePer3Cycle,
                 GainSettingConfig.CrosstalkStartCycleGain, GainSettingConfig.BaselineStartCycleGain, GainSettingConfig.MaxGainNum,
                 GainSettingConfig.PMTVoltageGain1, GainSettingConfig.PMTVoltageGain8 });
+            Assert.Equal("", _stderr.ToString());
         }
 
         [Theory]
         [InlineData("MaxGainNum=3|CrosstalkStartCycleGain=40|AddGainValuePer3Cycle=1", 40, 30, 1, 35, "MaxGainNum must be greater than 7")]
         [InlineData("CrosstalkStartCycleGain=20|AddGainValuePer3Cycle=1|MaxGainNum=10", 46, 30, 1, 10, "must be greater than BaselineStartCycleGain")]
         [InlineData("CrosstalkStartCycleGain=35|MaxGainNum=10", 46, 30, 2, 10, "must be even")]
-        [InlineData("MaxGainNum=30|AddGainValuePer3Cycle=1|CrosstalkStartCycleGain=80", 46, 30, 2, 35, "less than 100")]
+        [InlineData("BaselineStartCycleGain=40|CrosstalkStartCycleGain=50|MaxGainNum=32", 46, 30, 2, 35, "add BaselineStartCycleGain less than 100")]
         [InlineData("AddGainValuePer3Cycle=3|CrosstalkStartCycleGain=40|MaxGainNum=10", 40, 30, 2, 10, null)]
         public void SetGainConfigCorrectsValues(string lines, int crosstalk, int baseline, int add, int maxGainNum, string error)
         {
