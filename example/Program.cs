@@ -46,7 +46,8 @@ namespace PellaRa.LineGene.Example
             Console.WriteLine("RandomString={0}", encryption.GetRandomString());
 
             Console.WriteLine("AsFileName={0}", FileHelper.AsFileName(text));
-            Console.WriteLine("NotExistsFilePath={0}", FileHelper.GetNotExistsFilePath(gainFile));
+            string newFile = FileHelper.GetNotExistsFilePath(gainFile);
+            Console.WriteLine("NotExistsFilePath={0}", newFile);
             Console.WriteLine("Encoding={0}", EncodingHelper.GetEncoding("utf-16", Encoding.UTF8).WebName);
 
             I18nHelper.RegistryLocalizedMessageProvider(new DictionaryMessageProvider {
@@ -59,7 +60,7 @@ namespace PellaRa.LineGene.Example
             Console.WriteLine(I18nHelper.GetMessage("Example.Unknown"));
 
             Console.WriteLine("Opened={0}", FileDlgHelper.Open("Text|*.txt").GetFilename());
-            Console.WriteLine("Saved={0}", FileDlgHelper.Save("Text|*.txt", s => s.DefaultFileName = FileHelper.GetNotExistsFilePath(gainFile)).GetFilename());
+            Console.WriteLine("Saved={0}", FileDlgHelper.Save("Text|*.txt", s => s.DefaultFileName = newFile).GetFilename());
             return 0;
         }
     }
