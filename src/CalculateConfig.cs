@@ -1,5 +1,6 @@
 using PellaRa.LineGene.Commons.Log;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -146,27 +147,27 @@ namespace PellaRa.LineGene
                             string value = line.Substring(index + 1).Trim();
                             if (key == "min_threshold")
                             {
-                                MinThreshold = (value != null ? Convert.ToDouble(value) : 100);
+                                MinThreshold = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 100);
                             }
                             else if (key == "max_threshold")
                             {
-                                MaxThreshold = (value != null ? Convert.ToDouble(value) : 200);
+                                MaxThreshold = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 200);
                             }
                             else if (key == "flr_start_end_diff")
                             {
-                                FlrStartEndDiff = (value != null ? Convert.ToDouble(value) : 300);
+                                FlrStartEndDiff = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 300);
                             }
                             else if (key == "peak_judge_prob")
                             {
-                                PeakJudgeProb = (value != null ? Convert.ToDouble(value) : 0.06);
+                                PeakJudgeProb = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 0.06);
                             }
                             else if (key == "fitting_param")
                             {
-                                Fitting_Param = (value != null ? Convert.ToDouble(value) : 0.76);
+                                Fitting_Param = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 0.76);
                             }
                             else if (key == "fitting_param_zhishancy5")
                             {
-                                Fitting_Param_Zhishan_CY5 = (value != null ? Convert.ToDouble(value) : 0.76);
+                                Fitting_Param_Zhishan_CY5 = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 0.76);
                             }
                             else if (key == "iszhishan")
                             {
@@ -178,7 +179,7 @@ namespace PellaRa.LineGene
                             }
                             else if (key == "MinAbsTmHeight")
                             {
-                                MinAbsTmHeight = (value != null ? Convert.ToDouble(value) : 50);
+                                MinAbsTmHeight = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 50);
                             }
                             else if (key == "IsUseSfittingCurve")
                             {

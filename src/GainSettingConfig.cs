@@ -1,5 +1,6 @@
 using PellaRa.LineGene.Commons.Log;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -183,7 +184,7 @@ namespace PellaRa.LineGene
 
                             if (key == "GainZoom")
                             {
-                                GainZoom = (value != null ? Convert.ToDouble(value) : 1.21);
+                                GainZoom = (value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 1.21);
                             }
                             else if (key == "CrosstalkFlag")
                             {

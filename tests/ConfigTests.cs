@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using PellaRa.LineGene;
 using PellaRa.LineGene.Commons.Model;
 using Xunit;
@@ -33,6 +35,21 @@ namespace Commons.Tests
             return path;
         }
 
+        // 在小数点为逗号的文化下读取配置
+        private static void InGermanCulture(Action action)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = old;
+            }
+        }
+
         [Fact]
         public void SetGainConfigReadsEveryKey()
         {
@@ -50,6 +67,8 @@ namespace Commons.Tests
             Assert.Equal(7, AppConsts.DefaultGain);
             GainSettingConfig.MaxGainNum = 5;
             Assert.Equal(5, AppConsts.DefaultGain);
+            InGermanCulture(() => GainSettingConfig.SetGainConfig(Write("GainZoom=1.5")));
+            Assert.Equal(1.5, GainSettingConfig.GainZoom);
             Assert.Equal("", _stderr.ToString());
         }
 
@@ -106,6 +125,8 @@ namespace Commons.Tests
             Assert.Equal(4, CalculateConfig.MaxTmCount);
             Assert.True(CalculateConfig.IsZhishan);
             Assert.True(CalculateConfig.IsUseSfittingCurve);
+            InGermanCulture(() => CalculateConfig.SetThreshold(Write("peak_judge_prob=0.1")));
+            Assert.Equal(0.1, CalculateConfig.PeakJudgeProb);
         }
 
         [Fact]
