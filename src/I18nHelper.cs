@@ -86,7 +86,8 @@ namespace PellaRa.LineGene {
         /// </summary>
         /// <returns>返回当前语言名称</returns>
         public static string GetCurrentLangName() {
-            return Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2);
+            string name = Thread.CurrentThread.CurrentCulture.Name;
+            return name.Length < 2 ? EN : name.Substring(0, 2);
         }
 
         /// <summary>

@@ -33,12 +33,13 @@ namespace Commons.Tests {
         [InlineData("en-US", "en")]
         [InlineData("zh-CN", "zh")]
         [InlineData("ja-JP", "ja")]
+        [InlineData("", "en")]
         public void LanguageFollowsCulture(string culture, string lang) {
             CultureInfo old = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             try {
                 Assert.Equal(lang, I18nHelper.GetCurrentLangName());
-                Assert.Equal(new[] { lang == "en", lang == "zh", lang == "ja" },
+                Assert.Equal(new[] { culture.StartsWith("en"), culture.StartsWith("zh"), culture.StartsWith("ja") },
                     new[] { I18nHelper.IsEnglish(), I18nHelper.IsChinese(), I18nHelper.IsJapanese() });
             } finally {
                 Thread.CurrentThread.CurrentCulture = old;
