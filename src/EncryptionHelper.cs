@@ -40,12 +40,14 @@ namespace PellaRa.LineGene {
         /// <param name="input"></param>
         /// <returns></returns>
         public string Md5Encrypt(string input) {
-            byte[] buffer = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(input));
-            StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < buffer.Length; i++) {
-                builder.Append(buffer[i].ToString("x2"));
+            using (MD5 md5 = MD5.Create()) {
+                byte[] buffer = md5.ComputeHash(Encoding.UTF8.GetBytes(input));
+                StringBuilder builder = new StringBuilder();
+                for (int i = 0; i < buffer.Length; i++) {
+                    builder.Append(buffer[i].ToString("x2"));
+                }
+                return builder.ToString();
             }
-            return builder.ToString();
         }
 
 
@@ -59,12 +61,14 @@ namespace PellaRa.LineGene {
                 byte[] rgbIV = Encoding.UTF8.GetBytes(GetDESRandomString.Substring(0, 8));
                 byte[] rgbKey = Keys;
                 byte[] bytes = Encoding.UTF8.GetBytes(encryptString);
-                DESCryptoServiceProvider dsp = new DESCryptoServiceProvider();
-                MemoryStream ms = new MemoryStream();
-                CryptoStream cs = new CryptoStream(ms, dsp.CreateEncryptor(rgbIV, rgbKey), CryptoStreamMode.Write);
-                cs.Write(bytes, 0, bytes.Length);
-                cs.FlushFinalBlock();
-                return Convert.ToBase64String(ms.ToArray());
+                using (DESCryptoServiceProvider dsp = new DESCryptoServiceProvider())
+                using (ICryptoTransform transform = dsp.CreateEncryptor(rgbIV, rgbKey))
+                using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write)) {
+                    cs.Write(bytes, 0, bytes.Length);
+                    cs.FlushFinalBlock();
+                    return Convert.ToBase64String(ms.ToArray());
+                }
             } catch {
                 return encryptString;
             }
@@ -80,12 +84,14 @@ namespace PellaRa.LineGene {
                 byte[] rgbIV = Encoding.UTF8.GetBytes(GetDESRandomString);
                 byte[] rgbKey = Keys;
                 byte[] inputByteArray = Convert.FromBase64String(decryptString);
-                DESCryptoServiceProvider dsp = new DESCryptoServiceProvider();
-                MemoryStream ms = new MemoryStream();
-                CryptoStream cs = new CryptoStream(ms, dsp.CreateDecryptor(rgbIV, rgbKey), CryptoStreamMode.Write);
-                cs.Write(inputByteArray, 0, inputByteArray.Length);
-                cs.FlushFinalBlock();
-                return Encoding.UTF8.GetString(ms.ToArray());
+                using (DESCryptoServiceProvider dsp = new DESCryptoServiceProvider())
+                using (ICryptoTransform transform = dsp.CreateDecryptor(rgbIV, rgbKey))
+                using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write)) {
+                    cs.Write(inputByteArray, 0, inputByteArray.Length);
+                    cs.FlushFinalBlock();
+                    return Encoding.UTF8.GetString(ms.ToArray());
+                }
             } catch {
                 return decryptString;
             }

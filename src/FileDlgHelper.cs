@@ -46,6 +46,7 @@ namespace PellaRa.LineGene {
                 } else {
                     _fileName = string.Empty;
                 }
+                _saveFileDialog.Dispose();
                 _saveFileDialog = null;
             }
             return _fileName;
@@ -153,6 +154,7 @@ namespace PellaRa.LineGene {
                 } else {
                     _fileNames = new string[0];
                 }
+                _openFileDialog.Dispose();
                 _openFileDialog = null;
             }
             if (_fileNames.Length == 0) {
@@ -171,6 +173,7 @@ namespace PellaRa.LineGene {
                 } else {
                     _fileNames = new string[0];
                 }
+                _openFileDialog.Dispose();
                 _openFileDialog = null;
             }
             return _fileNames;
