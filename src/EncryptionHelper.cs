@@ -23,7 +23,7 @@ namespace PellaRa.LineGene {
             string str = "";
             using (RandomNumberGenerator random = RandomNumberGenerator.Create()) {
                 byte[] buffer = new byte[1];
-                for (int i = 0; i < (16); i++) {
+                for (int i = 0; i < 16; i++) {
                     do {
                         random.GetBytes(buffer);
                     } while (buffer[0] >= 161);
