@@ -13,7 +13,7 @@ namespace PellaRa.LineGene {
         /// </summary>
         static byte[] Keys = new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
 
-        static string GetDESRandomString = "abcdefgh";
+        static string IVString = "abcdefgh";
 
         /// <summary>
         /// 获取字母数字随机数
@@ -58,7 +58,7 @@ namespace PellaRa.LineGene {
         /// <returns></returns>
         public string EncryptDES(string encryptString) {
             try {
-                byte[] rgbIV = Encoding.UTF8.GetBytes(GetDESRandomString.Substring(0, 8));
+                byte[] rgbIV = Encoding.UTF8.GetBytes(IVString.Substring(0, 8));
                 byte[] rgbKey = Keys;
                 byte[] bytes = Encoding.UTF8.GetBytes(encryptString);
                 using (DESCryptoServiceProvider dsp = new DESCryptoServiceProvider())
@@ -81,7 +81,7 @@ namespace PellaRa.LineGene {
         /// <returns></returns>
         public string DecryptDES(string decryptString) {
             try {
-                byte[] rgbIV = Encoding.UTF8.GetBytes(GetDESRandomString);
+                byte[] rgbIV = Encoding.UTF8.GetBytes(IVString);
                 byte[] rgbKey = Keys;
                 byte[] inputByteArray = Convert.FromBase64String(decryptString);
                 using (DESCryptoServiceProvider dsp = new DESCryptoServiceProvider())
